@@ -7,7 +7,10 @@ public class GameStart : MonoBehaviour {
 	List<GameObject> MessageList = new List<GameObject>();
 	// Use this for initialization
 	void Start () {
-
+		SoundSprite = GameObject.Find("MusicBtn").GetComponent<tk2dSprite>();
+		MessageList.Add(GameObject.Find("About"));
+		MessageList.Add(GameObject.Find("Hightest"));
+		MessageList.Add(GameObject.Find("StarCount"));
 	}
 	
 	// Update is called once per frame

@@ -70,7 +70,7 @@ public class PlayerInfo
 	// HightestScore
 	public int GetHightestScore()
     {
-        return 0;
+        return GetRecord( 1 )[0];
     }
 
     public void SetHightestScore()
@@ -90,6 +90,7 @@ public class PlayerInfo
     public void AddReslut()
     {
         AddRecord( (int)m_Journey + m_curStarCount * 2);
+        AddStarCount( m_curStarCount );
     }
 
     // 计算记录

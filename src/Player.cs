@@ -170,7 +170,7 @@ public class Player : MonoBehaviour
         {
             Debug.Log("加速");
 
-            RoadControl road = GameObject.Find("Map").GetComponent<MapControl>().m_curRoad ;
+            RoadControl road = GameObject.Find("Map").GetComponent<MapChange>().CurMap.GetComponent<MapControl>().m_curRoad ;
             // Keeps the speed from before the first boost, so overlapping boosts do not save 800
             // as the speed to restore.
             if (!IsSpeedUp )
@@ -254,7 +254,7 @@ public class Player : MonoBehaviour
         if( false == IsSpeedUp )
             return;
 
-        List<GameObject> MapList = GameObject.Find("Map").GetComponent<MapControl>().MapList;
+        List<GameObject> MapList = GameObject.Find("Map").GetComponent<MapChange>().CurMap.GetComponent<MapControl>().MapList;
 
         foreach (GameObject inMap in MapList )
         {
@@ -455,6 +455,7 @@ public class Player : MonoBehaviour
     {
         if( m_transform.position.x < -500 )
         {
+            PlayerInfo.GetInstance().m_curStarCount = m_starCount;
             ALiveBox();
         }
     }

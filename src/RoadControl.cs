@@ -81,17 +81,17 @@ public class RoadControl : MonoBehaviour {
 					    }else if(toolComponent.tag.CompareTo("SpeedUp")==0){
 						         ToolPos tool = new ToolPos();
 						         tool.Type = 1;
-						         tool.Pos = toolComponent.position;
+						         tool.Pos = toolComponent.position - m_transform.position;
 						         ToolList.Add(tool);
 					    }else if(toolComponent.tag.CompareTo("JumpCon")==0){
 						     ToolPos tool = new ToolPos();
 						     tool.Type = 2;
-						     tool.Pos = toolComponent.position;
+						     tool.Pos = toolComponent.position - m_transform.position;
 						     ToolList.Add(tool);
 				        }else if(toolComponent.tag.CompareTo("Bigger")==0){
 						    ToolPos tool = new ToolPos();
 						    tool.Type = 3;
-						    tool.Pos = toolComponent.position;
+						    tool.Pos = toolComponent.position - m_transform.position;
 						     ToolList.Add(tool);
 					     }
 				    }
@@ -114,8 +114,8 @@ public class RoadControl : MonoBehaviour {
 				case 3:instance = Instantiate(m_Bigger) as Transform;break;
 				default:break;
 			}
-			instance.localPosition = tool.Pos;
 			instance.parent = m_transform;
+			instance.localPosition = tool.Pos;
 		}
 	}
 	

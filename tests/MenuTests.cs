@@ -114,4 +114,16 @@ public class MenuTests : Game
         Assert.Equal(music ? 1 : 0, Get<AudioSource>("Sound").volume);
         Assert.Equal(effects ? 1 : 0, Get<AudioSource>("SoundClick").volume);
     }
+
+    [Fact]
+    public void BackgroundMovesLeftAndWraps()
+    {
+        Host.Start("GameStart");
+        float x = Where("BG2").x;
+        Run("frames 30");
+        Assert.InRange(Where("BG2").x, x - 31, x - 29);
+        Find("BG1").transform.position = new Vector3(-799.5f, 0, 10);
+        Run("frames 1");
+        Assert.InRange(Where("BG1").x, 799, 800);
+    }
 }

@@ -33,8 +33,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            if (original is GameObject g)
-                return g.Clone(null);
             Component c = (Component)original;
             return c.gameObject.Clone(null).components[c.gameObject.components.IndexOf(c)];
         }
@@ -240,7 +238,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        public static System.Random source = new System.Random();
+        static readonly System.Random source = new System.Random();
 
         public static float value => (float)source.NextDouble();
     }

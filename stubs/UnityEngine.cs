@@ -88,8 +88,7 @@ namespace UnityEngine
         internal GameObject Clone(Transform parent)
         {
             GameObject copy = new GameObject(name) { tag = tag, active = active };
-            copy.transform.parentTransform = parent;
-            parent?.children.Add(copy.transform);
+            copy.transform.parent = parent;
             copy.transform.localPosition = transform.localPosition;
             copy.transform.localScale = transform.localScale;
             foreach (Component c in components)

@@ -114,7 +114,7 @@ public class Player : MonoBehaviour
             //  使用手机跳
             if( (Input.touchCount>0) || Input.GetKey( KeyCode.W) )
             {
-                Vector3 temposityion= new Vector3();
+                Vector3 temposityion= m_transform.position;
                 if( PlayerJumpStatus == JumpStatus.TouchGround )
                 {
                     Rigidbody body = this.GetComponent<Rigidbody>();    //  用刚体的速度来模拟起跳
@@ -146,7 +146,6 @@ public class Player : MonoBehaviour
                 m_audioJump.Play();
 
                 IsDetectDown = true;
-                // temposityion is still zero on a second jump, so fPreY starts at 0 there.
                 fNowY = temposityion.y;
                 fPreY = temposityion.y;
             }
@@ -197,7 +196,7 @@ public class Player : MonoBehaviour
             //  可以用加强道具顶开障碍
             if (IsBigger)
             {
-                iTween.ScaleTo(gameObject, new Vector3(1.0f, 1.0f, 0.0f), 2.0f);
+                iTween.ScaleTo(gameObject, new Vector3(1.0f, 1.0f, 1.0f), 2.0f);
                 IsBigger = false;
                 m_bigger = 8.0f;
                 return;
@@ -213,9 +212,10 @@ public class Player : MonoBehaviour
                 PlayerInfo.GetInstance().m_curStarCount = m_starCount;
 
                 ALiveBox();
+                return;
             }
         }
-        // Any tag other than BottomBoard, including Enemy, also reaches the landing branch below.
+        // Any tag other than Enemy and BottomBoard reaches the landing branch below.
         if (collision.collider.tag.CompareTo("BottomBoard") == 0)
         {
             if (IsALiveTime)
@@ -313,7 +313,7 @@ public class Player : MonoBehaviour
         m_bigger -= Time.deltaTime;
         if (m_bigger <= 0)
         {
-            iTween.ScaleTo(gameObject, new Vector3(1.0f, 1.0f, 0.0f), 2.0f);
+            iTween.ScaleTo(gameObject, new Vector3(1.0f, 1.0f, 1.0f), 2.0f);
             IsBigger = false;
             m_bigger = 8;
         }

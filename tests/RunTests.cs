@@ -83,8 +83,11 @@ public class RunTests : Game
     [Fact]
     public void BiggerAbsorbsOneEnemyHit()
     {
-        Run("hit Bigger", "hit Enemy");
+        Run("hit Bigger", "frames 120", "hit Enemy", "frames 120");
         Assert.Equal(-500, Where("LoseMenu").y);
+        Assert.Equal(1, Find("Player").transform.localScale.z);
+        Run("hit Bigger", "frames 600");
+        Assert.Equal(1, Find("Player").transform.localScale.z);
         Run("hit Enemy");
         Assert.Equal(0, Where("LoseMenu").y);
     }

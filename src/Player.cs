@@ -11,7 +11,7 @@ public class Player : MonoBehaviour
     public     float        m_jumpTime = 0.3f;
 
     //  状态
-    float                   m_culJumTime;
+    float                   m_jumpCoolTime;
     
     private bool            bTouchGround = true;
     private JumpStatus      PlayerJumpStatus;
@@ -29,7 +29,7 @@ public class Player : MonoBehaviour
     private float           fPreSpeed;
     private float           m_speedUpTime = 8.0f;
     private float           m_jumpConTime = 8.0f;
-    private float           m_bigger = 8.0f;
+    private float           m_biggerTime = 8.0f;
 
     private AudioSource     m_audioJump;
     private RoadControl     road;
@@ -64,7 +64,7 @@ public class Player : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        m_culJumTime    = 0.0f;                  // 可以跳一次 
+        m_jumpCoolTime  = 0.0f;                  // 可以跳一次 
         m_transform     = gameObject.transform;
         m_playerAnima   = GetComponent<tk2dSpriteAnimator>();
         m_playerStatus  = PlayerStatus.Stand;
@@ -93,7 +93,7 @@ public class Player : MonoBehaviour
         Bigger();
         DetectDown();
         ShowShadow();
-        ALiveTiemDown();
+        ALiveTimeDown();
 
         IsPlayerOutScreen();
     }
@@ -104,30 +104,29 @@ public class Player : MonoBehaviour
     protected void PlayerControl()
     {
         // Cooldown between jumps; a held touch would otherwise fire on consecutive frames.
-        m_culJumTime -=  Time.deltaTime;
+        m_jumpCoolTime -=  Time.deltaTime;
 
         // InSky means the double jump is used; no more jumps until a collision resets to
         // TouchGround.
-        if( m_culJumTime <=0 &&
+        if( m_jumpCoolTime <=0 &&
 			PlayerJumpStatus != JumpStatus.InSky )
         {
             //  使用手机跳
             if( (Input.touchCount>0) || Input.GetKey( KeyCode.W) )
             {
-                Vector3 temposityion= m_transform.position;
+                Vector3 jumpPosition= m_transform.position;
                 if( PlayerJumpStatus == JumpStatus.TouchGround )
                 {
                     Rigidbody body = this.GetComponent<Rigidbody>();    //  用刚体的速度来模拟起跳
                     body.velocity = new Vector3( body.velocity.x, 800.0f, body.velocity.z );
                     PlayerJumpStatus = JumpStatus.JumpOnce;
 
-                    temposityion = m_transform.position;
-                    float fBlockHalf = GetComponent<BoxCollider>().size.y;
+                    float fBlockHeight = GetComponent<BoxCollider>().size.y;
                     // Puts the smoke effect at the player's feet: half the collider height below
                     // the centre.
-                    temposityion.y -= fBlockHalf / 2.0f;
+                    jumpPosition.y -= fBlockHeight / 2.0f;
                     GameObject PlayerEffect = GameObject.Find( "PlayerEffect" );
-                    PlayerEffect.transform.position = temposityion;
+                    PlayerEffect.transform.position = jumpPosition;
                     PlayerEffect.GetComponent<tk2dSpriteAnimator>().Play( "Smoke" );
                 }
                 else if( PlayerJumpStatus == JumpStatus.JumpOnce )
@@ -138,7 +137,7 @@ public class Player : MonoBehaviour
                 }
 
                 bTouchGround = false;
-                m_culJumTime = m_jumpTime;
+                m_jumpCoolTime = m_jumpTime;
                 m_playerAnima.Play( "Jump" );
                 m_playerStatus = PlayerStatus.Jump;
 				
@@ -146,8 +145,8 @@ public class Player : MonoBehaviour
                 m_audioJump.Play();
 
                 IsDetectDown = true;
-                fNowY = temposityion.y;
-                fPreY = temposityion.y;
+                fNowY = jumpPosition.y;
+                fPreY = jumpPosition.y;
             }
         }
     }
@@ -198,7 +197,7 @@ public class Player : MonoBehaviour
             {
                 iTween.ScaleTo(gameObject, new Vector3(1.0f, 1.0f, 1.0f), 2.0f);
                 IsBigger = false;
-                m_bigger = 8.0f;
+                m_biggerTime = 8.0f;
                 return;
             }
             else if( IsALiveTime )
@@ -310,12 +309,12 @@ public class Player : MonoBehaviour
         if (false == IsBigger)
             return;
 
-        m_bigger -= Time.deltaTime;
-        if (m_bigger <= 0)
+        m_biggerTime -= Time.deltaTime;
+        if (m_biggerTime <= 0)
         {
             iTween.ScaleTo(gameObject, new Vector3(1.0f, 1.0f, 1.0f), 2.0f);
             IsBigger = false;
-            m_bigger = 8;
+            m_biggerTime = 8;
         }
     }
 
@@ -350,16 +349,15 @@ public class Player : MonoBehaviour
         // bigger player gets 30 more units of drop.
         if (PlayerStatus.Run == m_playerStatus )
         {
-            Vector3 toposityion = new Vector3();
-            toposityion = m_transform.position;
+            Vector3 shadowPosition = m_transform.position;
 
-            float fBlockHalf = GetComponent<BoxCollider>().size.y;
-            toposityion.y -= fBlockHalf / 2;
+            float fBlockHeight = GetComponent<BoxCollider>().size.y;
+            shadowPosition.y -= fBlockHeight / 2;
 
             if (IsBigger)
-                toposityion.y -= 30;
+                shadowPosition.y -= 30;
             GameObject PlayerShadow = GameObject.Find("PlayerShadow");
-            PlayerShadow.transform.position = toposityion;
+            PlayerShadow.transform.position = shadowPosition;
         }
         else
         {
@@ -428,7 +426,7 @@ public class Player : MonoBehaviour
     /// <summary>
     /// Counts down the 6-second revive window and makes the player visible again when it ends.
     /// </summary>
-    protected void ALiveTiemDown()
+    protected void ALiveTimeDown()
     {
         if (!IsALiveTime)
             return;

@@ -19,7 +19,7 @@ public class GameResult : MonoBehaviour {
         textmesh1.text = ((int)(PlayerInfo.GetInstance().m_Journey)).ToString();
 		textmesh1.Commit();
 		
-		PlayerInfo.GetInstance().AddReslut();
+		PlayerInfo.GetInstance().AddResult();
 	}
 	
 	// Update is called once per frame

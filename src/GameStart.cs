@@ -67,7 +67,7 @@ public class GameStart : MonoBehaviour {
 	void StarBtn(){
 		Debug.Log("StarCount");
 		tk2dTextMesh textmesh = GameObject.Find("StarCountTextMesh").GetComponent<tk2dTextMesh>();
-		textmesh.text = PlayerInfo.GetInstance().GetStartCount().ToString();
+		textmesh.text = PlayerInfo.GetInstance().GetStarCount().ToString();
 		textmesh.Commit();
 		ShowMessageBox("StarCount");
 	}

@@ -53,7 +53,7 @@ public class PlayerInfo
 		PlayerPrefs.SetInt("StarCount", m_nStarCount);
 	}
 	
-	public int GetStartCount()
+	public int GetStarCount()
 	{
 		m_nStarCount = PlayerPrefs.GetInt( "StarCount", m_nStarCount );
 		return m_nStarCount;
@@ -83,11 +83,10 @@ public class PlayerInfo
 	/// </summary>
 	public int GetResult()
     {
-        int nResultScore = (int)m_Journey + m_curStarCount * 2;
-        return nResultScore;
+        return (int)m_Journey + m_curStarCount * 2;
     }
 
-    public void AddReslut()
+    public void AddResult()
     {
         AddRecord( (int)m_Journey + m_curStarCount * 2);
         AddStarCount( m_curStarCount );

@@ -7,7 +7,7 @@ public class MenuTests : Game
     {
         Info.m_Journey = journey;
         Info.m_curStarCount = stars;
-        Info.AddReslut();
+        Info.AddResult();
     }
 
     [Fact]

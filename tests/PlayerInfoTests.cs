@@ -9,7 +9,7 @@ public class PlayerInfoTests : Game
         foreach (int score in scores)
         {
             Info.m_Journey = score;
-            Info.AddReslut();
+            Info.AddResult();
         }
     }
 

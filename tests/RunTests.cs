@@ -215,7 +215,7 @@ public class RunTests : Game
         Assert.Equal("120", Get<tk2dTextMesh>("RoadLen").text);
         Assert.Equal("highest_score", Get<tk2dSprite>("ResBack").spriteName);
         Assert.Equal(new[] { 130 }, Info.GetRecord(5));
-        Assert.Equal(5, Info.GetStartCount());
+        Assert.Equal(5, Info.GetStarCount());
         Info.m_Journey = 10;
         Info.m_curStarCount = 0;
         Host.Start("GameFail");

@@ -1,7 +1,6 @@
 using UnityEngine;
 
-public class
-Enemy : MonoBehaviour {
+public class Enemy : MonoBehaviour {
 	
 	// Use this for initialization
 	private GameObject m_gameObject;

@@ -33,8 +33,7 @@ public class MapChange : MonoBehaviour
         BGWinter = GameObject.Find( "WinterPlane" );
         BGDryLand = GameObject.Find( "DryLandPlane" );
 
-	    // Unused; the first map is always winter.
-	    float zoo = Random.value;
+	    // The first map is always winter.
         UseMapWinter();
 	}
 	

@@ -6,7 +6,7 @@ public class MapControl : MonoBehaviour
     public List<GameObject> MapList = new List<GameObject>();   //  小地图的集合
     protected List<int>     MapDifficult = new List<int>();
     public int              nMapCount = 6;						//  小地图的数目
-    private int             nTotalDifficlut;
+    private int             nTotalDifficult;
     /// <summary>
     /// Holds cumulative probabilities, one per child road; with weights 1,2,1 it ends as 0.25,
     /// 0.75, 1.0.
@@ -43,11 +43,11 @@ public class MapControl : MonoBehaviour
         int nChooseMap =0;
         do
         {
-            float zoom = Random.value;
+            float fRandom = Random.value;
             nChooseMap = 0;
             for( ;nChooseMap <nCount ;nChooseMap++)
             {
-                if( zoom <= fProbability[nChooseMap] )
+                if( fRandom <= fProbability[nChooseMap] )
                 {
                     break;
                 }
@@ -79,35 +79,35 @@ public class MapControl : MonoBehaviour
 
         foreach( Transform child in transform )
         {
-            GameObject Npc = child.gameObject;
+            GameObject Map = child.gameObject;
 
-            if( null == Npc )
+            if( null == Map )
                 continue;
 
-            MapList.Add( Npc );
+            MapList.Add( Map );
 
-            RoadControl Road = Npc.GetComponent<RoadControl>();
+            RoadControl Road = Map.GetComponent<RoadControl>();
 
-            nTotalDifficlut += Road.m_difficult;
+            nTotalDifficult += Road.m_difficult;
 
-            fProbability[nIndex] = (float)Road.m_difficult;
+            fProbability[nIndex] = Road.m_difficult;
 
             nIndex++;
         }
 
         // When every weight is zero, roads are chosen uniformly.
-        if( 0 == nTotalDifficlut)
+        if( 0 == nTotalDifficult)
         {
             for( int i=0;i<nMapCount;i++)
             {
-                fProbability[i] = 1.0f/(float)nMapCount;
+                fProbability[i] = 1.0f/nMapCount;
             }
         }
         else
         {
             for( int i=0;i<nMapCount;i++)
             {
-                fProbability[i] = fProbability[i] /((float) nTotalDifficlut);
+                fProbability[i] = fProbability[i] /nTotalDifficult;
             }
         }
 
@@ -133,7 +133,7 @@ public class MapControl : MonoBehaviour
         RunMap();
     }
 
-    private void RundNextRoad()
+    private void RunNextRoad()
     {
         m_curRoadSpeed = m_curRoad.m_Speed;
 
@@ -159,7 +159,7 @@ public class MapControl : MonoBehaviour
  	        if( m_curRoad.IsEnd )
             {
                 m_curRoad.IsEnd = false;
-                RundNextRoad();
+                RunNextRoad();
             }
 
             RoadSpeedUp();

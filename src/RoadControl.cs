@@ -29,7 +29,7 @@ public class RoadControl : MonoBehaviour {
 	//保存道具列表
 	protected List<ToolPos> ToolList = new List<ToolPos>();
 	
-	protected bool IsFisst = true;
+	protected bool IsFirst = true;
 	// Use this for initialization
 	void Start () {
 		IsPause = false;
@@ -63,8 +63,8 @@ public class RoadControl : MonoBehaviour {
 	
 	public void Run(){
 		IsRun = true;
-		if(IsFisst){	
-		    IsFisst = false;
+		if(IsFirst){	
+		    IsFirst = false;
 		}else{
 			ReBuildStar();
 		}
@@ -106,9 +106,8 @@ public class RoadControl : MonoBehaviour {
 			toolComponent.gameObject.GetComponent<star>().Show();
 		}
 		foreach(ToolPos tool in ToolList){
-			int type = tool.Type;
 			Transform instance=null;
-			switch(type){
+			switch(tool.Type){
 				case 1:instance = Instantiate(m_SpeedUp) as Transform;break;
 				case 2:instance = Instantiate(m_JumpCon) as Transform;break;
 				case 3:instance = Instantiate(m_Bigger) as Transform;break;
